@@ -1,0 +1,9 @@
+namespace CalroLio.Bradarex.Library.Models
+{
+    /// <summary>
+    /// Carries only the ID inherited from Model.
+    /// </summary>
+    class Contact : Model
+    {
+    }
+}

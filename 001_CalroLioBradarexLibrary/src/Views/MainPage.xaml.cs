@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace CalroLio.Bradarex.Library.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Settings : ContentPage
+    {
+        public Settings()
+        {
+            // Must run before any named control, such as ReceiveNotificationsSetting, is used.
+            InitializeComponent();
+        }
+    }
+}
