@@ -3,7 +3,7 @@ namespace CalroLio.Bradarex.Library.Models
     /// <summary>
     /// Carries only the ID inherited from Model.
     /// </summary>
-    class Contact : Model
+    public class Contact : Model
     {
     }
 }

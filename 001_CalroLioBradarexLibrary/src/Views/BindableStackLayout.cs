@@ -52,7 +52,7 @@ namespace CalroLio.Bradarex.Library.Views
             });
         }
 
-        private View CreateView(object viewModel)
+        private Xamarin.Forms.View CreateView(object viewModel)
         {
             DataTemplate itemTemplate;
             // A selector picks a template for each item.
@@ -61,7 +61,7 @@ namespace CalroLio.Bradarex.Library.Views
             else
                 itemTemplate = ItemTemplate;
 
-            var view = (View)itemTemplate.CreateContent();
+            var view = (Xamarin.Forms.View)itemTemplate.CreateContent();
             // The item is stored as BindingContext so the removal code can find this view later.
             if (view is BindableObject bo)
                 bo.BindingContext = viewModel;

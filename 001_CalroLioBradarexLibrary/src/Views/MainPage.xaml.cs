@@ -1,3 +1,4 @@
+using CalroLio.Bradarex.Library.Interfaces;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -10,6 +11,12 @@ namespace CalroLio.Bradarex.Library.Views
         {
             // Must run before any named control, such as ReceiveNotificationsSetting, is used.
             InitializeComponent();
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            (BindingContext as IViewModel)?.OnResume();
         }
     }
 }

@@ -46,12 +46,12 @@ namespace CalroLio.Bradarex.Library.Views
 			// Calendar.WeekdaysWithTest.
 			control.main.ColumnDefinitions = new ColumnDefinitionCollection();
 
-			for (var i = 0; i < Calendar.NumberOfWeekdaysWithTest; ++i)
+			for (var i = 0; i < Models.Calendar.NumberOfWeekdaysWithTest; ++i)
 			{
 				control.main.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
 			}
 
-			var weekdaysWithTest = Calendar.WeekdaysWithTest;
+			var weekdaysWithTest = Models.Calendar.WeekdaysWithTest;
 
 			foreach (var model in control.Days)
 			{
@@ -67,12 +67,12 @@ namespace CalroLio.Bradarex.Library.Views
 				// becomes 0, while -1 becomes 7.
 				if (BradarexApp.Me.AppSettings.CalendarOrderHasDaysDescending)
 				{
-					column = (int)Calendar.NumberOfWeekdaysWithTest - column - 1;
+					column = (int)Models.Calendar.NumberOfWeekdaysWithTest - column - 1;
 				}
 
 				// Days whose weekday is not listed land at -1, or at the column count when
 				// mirrored, and are not shown.
-				if (column >= 0 && column < Calendar.NumberOfWeekdaysWithTest)
+				if (column >= 0 && column < Models.Calendar.NumberOfWeekdaysWithTest)
 				{
 					control.main.Children.Add(day);
 					Grid.SetColumn(day, column);
