@@ -155,9 +155,9 @@ namespace CalroLio.Bradarex.Library
 
         internal static TView CreateView<TView>(IViewModel viewModel, IModel model) where TView : Views.View, new()
         {
-            var view = new TView { ViewModel = viewModel };
-            viewModel.SetModel(model);
-            return view;
+            // The model is set before the view binds; what SetModel then loads arrives later.
+            var loading = viewModel.SetModel(model);
+            return new TView { ViewModel = viewModel };
         }
 
         /// <summary>

@@ -18,8 +18,8 @@ namespace CalroLio.Bradarex.Spellen.Droid
         {
         }
         /// <summary>
-        /// Launch starts on the splash screen activity, not MainActivity.
+        /// Launch starts on the splash screen activity, which then starts MainActivity.
         /// </summary>
-        public override Type MainActivityType => typeof(SplashScreenActivity);
+        public override Type MainActivityType => typeof(MainActivity);
     }
 }

@@ -1,9 +1,7 @@
 using Android.App;
 using Android.Content.PM;
-using Android.Graphics;
 using Android.OS;
 using Android.Runtime;
-using Android.Views;
 using CalroLio.Bradarex.Library.Droid;
 using Application = Android.App.Application;
 

@@ -12,7 +12,7 @@ namespace CalroLio.Bradarex.Library.Models
         /// <summary>
         /// Generic ID aimed to use in business logic insternals.
         /// </summary>
-        [Column(nameof(ID)), PrimaryKey]
+        [Column(nameof(ID)), PrimaryKey, System.Xml.Serialization.XmlIgnore]
         public Guid ID { get; internal set; } = Guid.NewGuid();
 
         #region Miscelaneous

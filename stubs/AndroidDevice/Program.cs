@@ -1,0 +1,14 @@
+// The phone stand-in: starts the app, then reads one command a line from standard input
+// (tap N, type N text, pick N index, swipe N index, js N value, refresh, back, menu, answer text, quit).
+using System;
+using Bradarex.AndroidDevice;
+
+var device = AndroidDevice.Start(Console.Out);
+string line;
+while (!device.HasQuit && (line = Console.ReadLine()) != null)
+{
+    if (line.Trim().Length == 0)
+        continue;
+    Console.WriteLine($"> {line}");
+    device.Run(line);
+}
