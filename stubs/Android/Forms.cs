@@ -44,9 +44,10 @@ namespace Android.OS
 
         public override void OperationCompleted() => Interlocked.Decrement(ref outstanding);
 
-        /// <summary>Runs posted work on the calling thread until none is left and none is awaited,
-        /// or until isWaiting says the app waits for the user, or the time is up.</summary>
-        internal void RunUntilIdle(Func<bool> isWaiting, TimeSpan timeout)
+        /// <summary>Runs posted work on the calling thread, with afterEach after each piece, until
+        /// none is left and none is awaited, or until isWaiting says the app waits for the user, or the
+        /// time is up.</summary>
+        internal void RunUntilIdle(Action afterEach, Func<bool> isWaiting, TimeSpan timeout)
         {
             var previous = Current;
             Thread = Thread.CurrentThread;
@@ -62,6 +63,7 @@ namespace Android.OS
                         try
                         {
                             work.Item1(work.Item2);
+                            afterEach();
                         }
                         catch (Exception e)
                         {
@@ -119,6 +121,25 @@ namespace Xamarin.Forms
             protected override void DisableTimer() { }
         }
 
+        /// <summary>The app's own files, in the folder the host gave it.</summary>
+        private class AppStore : IIsolatedStorageFile
+        {
+            private static string path(string name) => Path.Combine(DeviceHost.FilesDir, name);
+
+            public Task CreateDirectoryAsync(string name) => Task.FromResult(Directory.CreateDirectory(path(name)));
+
+            public Task<bool> GetDirectoryExistsAsync(string name) => Task.FromResult(Directory.Exists(path(name)));
+
+            public Task<bool> GetFileExistsAsync(string name) => Task.FromResult(File.Exists(path(name)));
+
+            public Task<DateTimeOffset> GetLastWriteTimeAsync(string name) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(path(name))));
+
+            public Task<Stream> OpenFileAsync(string name, FileMode mode, FileAccess access) => OpenFileAsync(name, mode, access, FileShare.None);
+
+            public Task<Stream> OpenFileAsync(string name, FileMode mode, FileAccess access, FileShare share) =>
+                Task.FromResult<Stream>(new FileStream(path(name), mode, access, share));
+        }
+
         private class PlatformServices : IPlatformServices
         {
             public bool IsInvokeRequired => Thread.CurrentThread != Looper.MainLooper.Thread;
@@ -154,8 +175,7 @@ namespace Xamarin.Forms
             public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) =>
                 throw new NotSupportedException("No renderer loads images on this device.");
 
-            public IIsolatedStorageFile GetUserStoreForApplication() =>
-                throw new NotSupportedException("No isolated storage on this device.");
+            public IIsolatedStorageFile GetUserStoreForApplication() => new AppStore();
 
             public void OpenUriAction(Uri uri) => DeviceHost.Output.WriteLine($"open {uri}");
 

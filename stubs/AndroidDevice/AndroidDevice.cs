@@ -86,8 +86,7 @@ namespace Bradarex.AndroidDevice
 
         private void runUntilIdle()
         {
-            Looper.MainLooper.RunUntilIdle(() => { updatePlatform(); return alert != null || actionSheet != null || PopupNavigation.Instance.PopupStack.Count > 0; }, idleTimeout);
-            updatePlatform();
+            Looper.MainLooper.RunUntilIdle(updatePlatform, () => alert != null || actionSheet != null || PopupNavigation.Instance.PopupStack.Count > 0, idleTimeout);
         }
 
         /// <summary>
