@@ -30,6 +30,13 @@ namespace Android.OS
 
         internal int Outstanding => outstanding;
 
+        /// <summary>A new phone's main thread: nothing queued, nothing awaited.</summary>
+        internal void Reset()
+        {
+            while (queue.TryTake(out _)) { }
+            outstanding = 0;
+        }
+
         public override void Post(SendOrPostCallback d, object state) => queue.Add((d, state));
 
         public override void Send(SendOrPostCallback d, object state)

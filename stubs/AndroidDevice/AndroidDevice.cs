@@ -45,6 +45,10 @@ namespace Bradarex.AndroidDevice
         public static AndroidDevice Start(TextWriter output)
         {
             var device = new AndroidDevice(output);
+            // A new phone runs nothing and shows no popup of an app run before.
+            Looper.MainLooper.Reset();
+            while (PopupNavigation.Instance.PopupStack.Count > 0)
+                PopupNavigation.Instance.PopAsync();
             var manifest = XElement.Load(Path.Combine(AppContext.BaseDirectory, "Properties", "AndroidManifest.xml"));
             XNamespace android = "http://schemas.android.com/apk/res/android";
             DeviceHost.PackageName = (string)manifest.Attribute("package");
