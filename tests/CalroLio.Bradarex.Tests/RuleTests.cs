@@ -16,7 +16,7 @@ namespace CalroLio.Bradarex.Tests
     /// <summary>The rules the jobs rest on: what requests post, calendar grouping, forms, questions.</summary>
     public class RuleTests
     {
-        private class DeviceInfo : IDeviceInfo
+        internal class DeviceInfo : IDeviceInfo
         {
             public string Platform { get; set; } = "Android";
             public AppVersion AppVersion => new AppVersion("1.0");
