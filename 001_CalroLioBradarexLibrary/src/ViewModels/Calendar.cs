@@ -75,7 +75,7 @@ namespace CalroLio.Bradarex.Library.ViewModels {
                     months.Reverse();
                 await FillObservableCollection(Months, months);
             } catch (Exception e) when (e is BradarexException || e is HttpRequestException) {
-                Error = new LoadError(e.Message);
+                Error = new LoadError(e is HttpRequestException ? string.Format(error_connection, e.Message) : e.Message);
                 Months.Clear();
             } finally {
                 isLoaded = true;
