@@ -22,7 +22,9 @@ namespace Android.OS
     {
         private readonly BlockingCollection<(SendOrPostCallback, object)> queue = new BlockingCollection<(SendOrPostCallback, object)>();
         private static readonly TimeSpan quietTime = TimeSpan.FromMilliseconds(100);
+        private static readonly TimeSpan settleTime = TimeSpan.FromMilliseconds(500);
         private int outstanding;
+        private DateTime lastCompleted;
 
         public static Looper MainLooper { get; } = new Looper();
 
@@ -49,7 +51,11 @@ namespace Android.OS
 
         public override void OperationStarted() => Interlocked.Increment(ref outstanding);
 
-        public override void OperationCompleted() => Interlocked.Decrement(ref outstanding);
+        public override void OperationCompleted()
+        {
+            lastCompleted = DateTime.UtcNow;
+            Interlocked.Decrement(ref outstanding);
+        }
 
         /// <summary>Runs posted work on the calling thread, with afterEach after each piece, until
         /// none is left and none is awaited, or until isWaiting says the app waits for the user, or the
@@ -80,8 +86,10 @@ namespace Android.OS
                         quietSince = DateTime.UtcNow;
                         continue;
                     }
-                    // A continuation may be posted just after a request ends: idle means quiet for a while.
-                    if ((outstanding <= 0 || isWaiting()) && DateTime.UtcNow - quietSince > quietTime)
+                    // A continuation may be posted a while after a request or handler ends: idle means
+                    // quiet for a while, and longer just after one ended.
+                    var now = DateTime.UtcNow;
+                    if ((outstanding <= 0 || isWaiting()) && now - quietSince > quietTime && now - lastCompleted > settleTime)
                         return;
                     if (outstanding > 0 && !isWaiting())
                         quietSince = DateTime.UtcNow;

@@ -34,15 +34,19 @@ namespace Bradarex.AndroidDevice
 
         public bool HasQuit { get; private set; }
 
+        /// <summary>Where the app keeps its files.</summary>
+        public string FilesDir => DeviceHost.FilesDir;
+
         private AndroidDevice(TextWriter output)
         {
             this.output = output;
         }
 
         /// <summary>
-        /// Installs the app in a new folder, starts it and prints its first screen.
+        /// Starts the app and prints its first screen; the app's files are in filesDir, or, when it
+        /// is not given, in a new folder (a new install).
         /// </summary>
-        public static AndroidDevice Start(TextWriter output)
+        public static AndroidDevice Start(TextWriter output, string filesDir = null)
         {
             var device = new AndroidDevice(output);
             // A new phone runs nothing and shows no popup of an app run before.
@@ -53,7 +57,7 @@ namespace Bradarex.AndroidDevice
             XNamespace android = "http://schemas.android.com/apk/res/android";
             DeviceHost.PackageName = (string)manifest.Attribute("package");
             DeviceHost.VersionName = (string)manifest.Attribute(android + "versionName");
-            DeviceHost.FilesDir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "bradarex-device-" + Guid.NewGuid().ToString("N"))).FullName;
+            DeviceHost.FilesDir = filesDir ?? Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "bradarex-device-" + Guid.NewGuid().ToString("N"))).FullName;
             DeviceHost.AnimatorDurationScale = 0;
             DeviceHost.Output = output;
             DeviceHost.StartActivity = type => Looper.MainLooper.Post(_ => device.startActivity(type), null);
@@ -280,7 +284,11 @@ namespace Bradarex.AndroidDevice
 
         private void print(Element element)
         {
-            foreach (var child in ((IElementController)element).LogicalChildren)
+            // A grid's cells read row by row, each row from left to right.
+            var children = element is Grid
+                ? ((IElementController)element).LogicalChildren.OrderBy(Grid.GetRow).ThenBy(Grid.GetColumn).ToList()
+                : ((IElementController)element).LogicalChildren.ToList();
+            foreach (var child in children)
             {
                 if (child is VisualElement visual && (!visual.IsVisible || visual.Opacity <= 0))
                     continue;

@@ -98,13 +98,11 @@ namespace Bradarex.Server
                 case "user/login":
                     return userElement(login(form));
                 case "register/getForm":
+                case "user/getForm_ChangeName":
+                case "user/getForm_ChangePassword":
                     return formElement(action);
                 case "register/register":
                     return register(form);
-                case "user/getForm_ChangeName":
-                case "user/getForm_ChangePassword":
-                    user(form);
-                    return formElement(action);
                 case "user/sendForm_ChangeName":
                     return changeName(form);
                 case "user/sendForm_ChangePassword":

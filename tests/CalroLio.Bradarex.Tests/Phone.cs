@@ -22,16 +22,16 @@ namespace CalroLio.Bradarex.Tests
         public const string Password = "geheim1";
 
         private readonly StringWriter output = new StringWriter();
-        private readonly AndroidDevice device;
+        private AndroidDevice device;
 
         public BradarexServer Server { get; }
 
         /// <summary>What the device printed for the last command.</summary>
         public string Screen { get; private set; }
 
-        public Phone(bool loggedIn = false, int level = 1)
+        public Phone(bool loggedIn = false, int level = 1, string dataFile = null)
         {
-            Server = new BradarexServer(FreePort());
+            Server = new BradarexServer(FreePort(), dataFile);
             Server.Start();
             App.ServerUrl = Server.Address;
             device = AndroidDevice.Start(output);
@@ -64,6 +64,14 @@ namespace CalroLio.Bradarex.Tests
             Type("E-mailadres", email);
             Type("Wachtwoord", password);
             return Tap("button: Inloggen");
+        }
+
+        /// <summary>Stops the app and starts it again on the same files.</summary>
+        public string Restart()
+        {
+            device.Run("quit");
+            device = AndroidDevice.Start(output, device.FilesDir);
+            return Screen = take();
         }
 
         public string Run(string command)
