@@ -18,7 +18,12 @@ namespace CalroLio.Bradarex.Tests
             return phone;
         }
 
-        private static string toggle(Phone phone, string setting) => phone.Run($"tap {phone.Number("switch:", phone.Screen.Split('\n').Where(x => x.Contains("switch:")).TakeWhile(x => !x.Contains("dummy")).Count(x => phone.Screen.IndexOf(x) < phone.Screen.IndexOf(setting)))}");
+        /// <summary>Taps the switch of the setting with that name.</summary>
+        private static string toggle(Phone phone, string setting)
+        {
+            var line = phone.Screen.Split('\n').SkipWhile(x => !x.Contains(setting)).First(x => x.Contains("switch:"));
+            return phone.Run($"tap {line.Split(' ')[0]}");
+        }
 
         private static string showCalendar(Phone phone)
         {
