@@ -380,11 +380,11 @@ namespace Bradarex.AndroidDevice
                 ?? fields.Where(x => typeof(Delegate).IsAssignableFrom(x.FieldType)).Select(x => resourceId((Delegate)x.GetValue(target))).FirstOrDefault(x => x != null);
         }
 
-        /// <summary>The HTML as a person reads it: buttons in [ ], links in &lt; &gt;, inputs with their value.</summary>
+        /// <summary>The HTML as a person reads it: buttons in [ ], links as [link: text], inputs with their value.</summary>
         private static string htmlText(string html)
         {
             var text = Regex.Replace(html ?? "", "<button[^>]*>(.*?)</button>", " [$1]");
-            text = Regex.Replace(text, "<a[^>]*>(.*?)</a>", " <$1>");
+            text = Regex.Replace(text, "<a[^>]*>(.*?)</a>", " [link: $1]");
             text = Regex.Replace(text, "<input[^>]*value=\"([^\"]*)\"[^>]*>", " [input: $1]");
             text = Regex.Replace(text, "</p>", " / ");
             text = Regex.Replace(text, "<[^>]+>", "");
