@@ -54,7 +54,9 @@ namespace Android.OS
         public override void OperationCompleted()
         {
             lastCompleted = DateTime.UtcNow;
-            Interlocked.Decrement(ref outstanding);
+            // Work of an app run before the last Reset may still end: it is not counted.
+            if (Interlocked.Decrement(ref outstanding) < 0)
+                Interlocked.Exchange(ref outstanding, 0);
         }
 
         /// <summary>Runs posted work on the calling thread, with afterEach after each piece, until

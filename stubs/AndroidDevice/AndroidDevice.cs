@@ -3,7 +3,7 @@
 // each command it runs the main thread until the app is idle and prints the page on top.
 using System;
 using System.Collections.Generic;
-using DiagnosticListener = System.Diagnostics.DiagnosticListener;
+using System.Diagnostics.Tracing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -26,6 +26,7 @@ namespace Bradarex.AndroidDevice
         private const string APP_ASSEMBLY = "CalroLio.Bradarex.Spellen.Droid";
         private static readonly TimeSpan idleTimeout = TimeSpan.FromSeconds(15);
 
+        private static NetworkActivity network;
         private readonly TextWriter output;
         private readonly List<Element> elements = new List<Element>();
         private AlertArguments alert;
@@ -63,7 +64,7 @@ namespace Bradarex.AndroidDevice
             DeviceHost.StartActivity = type => Looper.MainLooper.Post(_ => device.startActivity(type), null);
             DeviceHost.FinishActivity = () => device.HasQuit = true;
 
-            DiagnosticListener.AllListeners.Subscribe(new NetworkActivity());
+            network = network ?? new NetworkActivity();
             MessagingCenter.Subscribe<Page, AlertArguments>(device, Page.AlertSignalName, (page, args) => device.alert = args);
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(device, Page.ActionSheetSignalName, (page, args) => device.actionSheet = args);
 
@@ -345,28 +346,24 @@ namespace Bradarex.AndroidDevice
         }
 
         /// <summary>
-        /// Counts the app's HTTP requests in flight as main-thread work still to come, so the device
-        /// waits for their answers before it calls the app idle.
+        /// Counts the app's HTTP requests in flight, from the request to its answer read, as main
+        /// thread work still to come, so the device waits for their answers before it calls the app idle.
         /// </summary>
-        private class NetworkActivity : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+        private class NetworkActivity : EventListener
         {
-            public void OnNext(DiagnosticListener listener)
+            protected override void OnEventSourceCreated(EventSource source)
             {
-                if (listener.Name == "HttpHandlerDiagnosticListener")
-                    listener.Subscribe(this, name => name.StartsWith("System.Net.Http.HttpRequestOut"));
+                if (source.Name == "System.Net.Http")
+                    EnableEvents(source, EventLevel.Informational);
             }
 
-            public void OnNext(KeyValuePair<string, object> e)
+            protected override void OnEventWritten(EventWrittenEventArgs e)
             {
-                if (e.Key == "System.Net.Http.HttpRequestOut.Start")
+                if (e.EventName == "RequestStart")
                     Looper.MainLooper.OperationStarted();
-                else if (e.Key == "System.Net.Http.HttpRequestOut.Stop")
+                else if (e.EventName == "RequestStop")
                     Looper.MainLooper.OperationCompleted();
             }
-
-            public void OnCompleted() { }
-
-            public void OnError(Exception error) { }
         }
 
         /// <summary>An embedded image's resource id, held by the delegates that open its stream.</summary>

@@ -6,6 +6,18 @@ namespace CalroLio.Bradarex.Tests
     /// <summary>Jobs 1 to 3: start, register, log in.</summary>
     public class AppTests
     {
+        /// <summary>Fills the registration form as bob with password geheim1 and sends it.</summary>
+        private static string register(Phone phone, string email, string repeatedPassword, int level)
+        {
+            phone.Tap("button: Registreren");
+            phone.Type("E-mailadres", email);
+            phone.Type("Bijnaam", "bob");
+            phone.Type("Wachtwoord =", "geheim1");
+            phone.Type("Wachtwoord herhalen", repeatedPassword);
+            phone.Run($"pick {phone.Number("picker:")} {level}");
+            return phone.Tap("button: Registreren");
+        }
+
         [Fact]
         public void Start_ShowsTheLoginPageWithTheMenuBeside()
         {
@@ -21,13 +33,7 @@ namespace CalroLio.Bradarex.Tests
         public void Register_ThenLogIn_ShowsTheCalendar()
         {
             using var phone = new Phone();
-            phone.Tap("button: Registreren");
-            phone.Type("E-mailadres", "bob@example.org");
-            phone.Type("Bijnaam", "bob");
-            phone.Type("Wachtwoord =", "geheim1");
-            phone.Type("Wachtwoord herhalen", "geheim1");
-            phone.Run($"pick {phone.Number("picker:")} 2");
-            phone.Tap("button: Registreren");
+            register(phone, "bob@example.org", "geheim1", 2);
             Assert.Contains("[alert] Registreren: Je bent geregistreerd.", phone.Screen);
 
             var user = phone.Server.Users.Single();
@@ -42,13 +48,7 @@ namespace CalroLio.Bradarex.Tests
         public void Register_RefusedByTheFormsOwnCheck_SendsNothing()
         {
             using var phone = new Phone();
-            phone.Tap("button: Registreren");
-            phone.Type("E-mailadres", "bob@example.org");
-            phone.Type("Bijnaam", "bob");
-            phone.Type("Wachtwoord =", "geheim1");
-            phone.Type("Wachtwoord herhalen", "anders");
-            phone.Run($"pick {phone.Number("picker:")} 1");
-            Assert.Contains("[alert] Fout: De wachtwoorden zijn niet gelijk.", phone.Tap("button: Registreren"));
+            Assert.Contains("[alert] Fout: De wachtwoorden zijn niet gelijk.", register(phone, "bob@example.org", "anders", 1));
             Assert.Empty(phone.Server.Users);
         }
 
@@ -57,13 +57,7 @@ namespace CalroLio.Bradarex.Tests
         {
             using var phone = new Phone();
             phone.AddUser();
-            phone.Tap("button: Registreren");
-            phone.Type("E-mailadres", Phone.Email);
-            phone.Type("Bijnaam", "bob");
-            phone.Type("Wachtwoord =", "geheim1");
-            phone.Type("Wachtwoord herhalen", "geheim1");
-            phone.Run($"pick {phone.Number("picker:")} 1");
-            Assert.Contains("[alert] Fout: Dit e-mailadres is al geregistreerd.", phone.Tap("button: Registreren"));
+            Assert.Contains("[alert] Fout: Dit e-mailadres is al geregistreerd.", register(phone, Phone.Email, "geheim1", 1));
         }
 
         [Fact]
