@@ -156,7 +156,7 @@ namespace CalroLio.Bradarex.Library
         internal static TView CreateView<TView>(IViewModel viewModel, IModel model) where TView : Views.View, new()
         {
             // The model is set before the view binds; what SetModel then loads arrives later.
-            var loading = viewModel.SetModel(model);
+            _ = viewModel.SetModel(model);
             return new TView { ViewModel = viewModel };
         }
 

@@ -165,14 +165,14 @@ namespace Bradarex.AndroidDevice
 
         private void runCommand(string name, string[] arguments)
         {
-            string rest() => string.Join(" ", arguments);
+            var text = arguments.Length > 1 ? arguments[1] : "";
             switch (name)
             {
                 case "tap": tap(element(arguments)); break;
-                case "type": ((Entry)element(arguments)).Text = arguments.Length > 1 ? arguments[1] + (arguments.Length > 2 ? " " + arguments[2] : "") : ""; break;
+                case "type": ((Entry)element(arguments)).Text = text; break;
                 case "pick": ((Picker)element(arguments)).SelectedIndex = int.Parse(arguments[1]); break;
                 case "swipe": ((CarouselViewControl)element(arguments)).Position = int.Parse(arguments[1]); break;
-                case "js": ((HybridWebView)element(arguments)).JavascriptToCSharp?.Invoke(arguments.Length > 1 ? string.Join(" ", arguments.Skip(1)) : ""); break;
+                case "js": ((HybridWebView)element(arguments)).JavascriptToCSharp?.Invoke(text); break;
                 case "refresh":
                     var refreshView = descendants(topPage(true)).OfType<RefreshView>().FirstOrDefault() ?? throw new ArgumentException("nothing to refresh");
                     if (refreshView.Command?.CanExecute(refreshView.CommandParameter) == true)
@@ -183,7 +183,7 @@ namespace Bradarex.AndroidDevice
                     var flyout = (FlyoutPage)app.MainPage;
                     flyout.IsPresented = !flyout.IsPresented;
                     break;
-                case "answer": answer(rest()); break;
+                case "answer": answer(string.Join(" ", arguments)); break;
                 case "quit": HasQuit = true; break;
                 default: throw new ArgumentException("unknown command");
             }
