@@ -99,7 +99,7 @@ namespace CalroLio.Bradarex.Library
             mainPage = new FlyoutPage { Flyout = menu, Detail = new NavigationPage(createStartPage()) };
             mainPage.IsPresentedChanged += (sender, e) => menu.IsShowing = mainPage.IsPresented;
             MainPage = mainPage;
-            menuModel.SetModel(CreateMenu());
+            _ = menuModel.SetModel(CreateMenu());
             menu.DetailPage = CurrentPage;
         }
 
@@ -126,7 +126,7 @@ namespace CalroLio.Bradarex.Library
         internal virtual Page CreatePage(Models.MenuItem item)
         {
             if (item.Title == menu_calendar)
-                return CreateView<Views.Calendar>(new ViewModels.Calendar(), new Models.Calendar { Level = User.Level, Order = AppSettings.CalendarOrder });
+                return createCalendarPage();
             if (item.Title == menu_settings)
                 return new Views.Settings { BindingContext = new ViewModels.Settings() };
             if (item.Title == menu_contact)
@@ -176,8 +176,10 @@ namespace CalroLio.Bradarex.Library
         {
             if (User == null)
                 return CreateView<Views.Login>(new ViewModels.Login(), new User());
-            return CreateView<Views.Calendar>(new ViewModels.Calendar(), new Models.Calendar { Level = User.Level, Order = AppSettings.CalendarOrder });
+            return createCalendarPage();
         }
+
+        private Page createCalendarPage() => CreateView<Views.Calendar>(new ViewModels.Calendar(), new Models.Calendar { Level = User.Level, Order = AppSettings.CalendarOrder });
 
         /// <summary>
         /// Logs the user in with the server, stores them and shows the calendar.
