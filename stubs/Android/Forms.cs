@@ -41,14 +41,6 @@ namespace Android.OS
 
         public override void Post(SendOrPostCallback d, object state) => queue.Add((d, state));
 
-        public override void Send(SendOrPostCallback d, object state)
-        {
-            if (Thread.CurrentThread == Thread)
-                d(state);
-            else
-                throw new NotSupportedException("Send from another thread.");
-        }
-
         public override void OperationStarted() => Interlocked.Increment(ref outstanding);
 
         public override void OperationCompleted()

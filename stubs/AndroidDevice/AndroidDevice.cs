@@ -68,7 +68,8 @@ namespace Bradarex.AndroidDevice
             MessagingCenter.Subscribe<Page, AlertArguments>(device, Page.AlertSignalName, (page, args) => device.alert = args);
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(device, Page.ActionSheetSignalName, (page, args) => device.actionSheet = args);
 
-            var assemblies = new[] { Assembly.Load(APP_ASSEMBLY) }.Concat(Assembly.Load(APP_ASSEMBLY).GetReferencedAssemblies().Select(Assembly.Load)).ToList();
+            var appAssembly = Assembly.Load(APP_ASSEMBLY);
+            var assemblies = new[] { appAssembly }.Concat(appAssembly.GetReferencedAssemblies().Select(Assembly.Load)).ToList();
             var types = assemblies.SelectMany(x => x.GetTypes()).ToList();
             Looper.MainLooper.Post(_ =>
             {
