@@ -201,11 +201,8 @@ namespace Microsoft.AppCenter
     /// <summary>Stand-in for App Center's SDK: nothing is reported from this device.</summary>
     public static class AppCenter
     {
-        public static string AppSecret { get; private set; }
-
         public static void Start(string appSecret, params Type[] services)
         {
-            AppSecret = appSecret;
         }
     }
 }

@@ -101,14 +101,11 @@ namespace Xamarin.Forms
 {
     public static class Forms
     {
-        public static bool IsInitialized { get; private set; }
-
         public static void Init(Android.Content.Context activity, Bundle bundle)
         {
             Device.PlatformServices = new PlatformServices();
             Device.Info = new ScreenInfo();
             DependencyService.Register<ISystemResourcesProvider, SystemResources>();
-            IsInitialized = true;
         }
 
         private class ScreenInfo : DeviceInfo
