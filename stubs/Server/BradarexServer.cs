@@ -70,6 +70,8 @@ namespace Bradarex.Server
 
             var bytes = Encoding.UTF8.GetBytes(answer.ToString(SaveOptions.DisableFormatting));
             context.Response.ContentType = "text/xml; charset=utf-8";
+            // No idle kept-alive connections: closing the listener would answer on them with an empty 200.
+            context.Response.KeepAlive = false;
             context.Response.OutputStream.Write(bytes, 0, bytes.Length);
             context.Response.Close();
         }
