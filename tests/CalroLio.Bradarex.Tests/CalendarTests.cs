@@ -1,6 +1,8 @@
 using System;
+using System.Collections.ObjectModel;
 using System.Linq;
 using CalroLio.Bradarex.Library.ViewModels;
+using Xamarin.Forms;
 using Xunit;
 
 namespace CalroLio.Bradarex.Tests
@@ -36,6 +38,33 @@ namespace CalroLio.Bradarex.Tests
             var screen = phone.Run("refresh");
             Assert.Contains("label: De server is niet bereikbaar", screen);
             Assert.DoesNotContain("nog geen toetsen", screen);
+        }
+
+        [Fact]
+        public void AList_FilledRightAfterItIsBound_ShowsEachItemOnce()
+        {
+            using var phone = new Phone();
+            var items = new ObservableCollection<string>();
+            var list = new Library.Views.BindableStackLayout { ItemTemplate = new DataTemplate(typeof(Label)), ItemsSource = items };
+            items.Add("a");
+            items.Add("b");
+            phone.Run("menu");
+            Assert.Equal(new[] { "a", "b" }, list.Children.Select(x => x.BindingContext));
+        }
+
+        [Fact]
+        public void AWeek_GivenOtherDays_ShowsOnlyThoseDays()
+        {
+            using var phone = new Phone(loggedIn: true);
+            var view = new Library.Views.Week();
+            var schedule = phone.Server.Schedule(1).ToList();
+            foreach (var dates in new[] { schedule.Take(3), schedule.Skip(3).Take(2) })
+            {
+                var week = new Library.ViewModels.Week();
+                week.SetModel(new Library.Models.Week { Tests = dates.Select(x => new Library.Models.Test { Date = x, Level = 1 }).ToList() }).Wait();
+                view.BindingContext = week;
+            }
+            Assert.Equal(2, ((Grid)view.Content).Children.Count);
         }
 
         [Fact]

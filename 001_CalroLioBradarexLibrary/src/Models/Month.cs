@@ -82,5 +82,10 @@ namespace CalroLio.Bradarex.Library.Models
             // because CompareTo returns 1.
             return this.CompareTo(month) == 0;
         }
+
+        public override int GetHashCode()
+        {
+            return Year * 12 + MonthNumber;
+        }
     }
 }

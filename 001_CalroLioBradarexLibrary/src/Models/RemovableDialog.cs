@@ -20,9 +20,9 @@ namespace CalroLio.Bradarex.Library.Models
         }
 
         /// <summary>
-        /// Declares its own ID, which hides the inherited Model.ID used by Equals and GetHashCode.
+        /// The inherited Model.ID, so Equals and GetHashCode use the dialog's fixed ID.
         /// </summary>
-        public Guid ID { get; private set; }
+        public Guid ID { get => base.ID; private set => base.ID = value; }
 
         /// <param name="content">Aimed to used in <see cref="Xamarin.Essentials.DisplayAlert(string, string, string)"/></param>
         protected RemovableDialog(Guid id, string title, string content)

@@ -41,7 +41,7 @@ namespace CalroLio.Bradarex.Library.Models
         }
 
         /// <summary>
-        /// Equality is by Number alone, ignoring tests and ID.
+        /// Equality and the hash are by Number alone, ignoring tests and ID.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -55,6 +55,11 @@ namespace CalroLio.Bradarex.Library.Models
             {
                 return this.Number == week.Number;
             }
+        }
+
+        public override int GetHashCode()
+        {
+            return Number;
         }
     }
 }

@@ -36,15 +36,16 @@ namespace CalroLio.Bradarex.Library.Views
             if (newValue is INotifyCollectionChanged newCollection)
                 newCollection.CollectionChanged += me.CollectionChanged;
 
-            // The rebuild runs on the UI thread and reads ItemsSource at that moment, not
-            // newValue.
+            // The rebuild runs on the UI thread from the items newValue holds now; what is added
+            // after this reaches CollectionChanged.
+            var items = (newValue as IList)?.Cast<object>().ToList();
             Device.BeginInvokeOnMainThread(() =>
             {
                 me.Children.Clear();
-                if (me.ItemsSource == null)
+                if (items == null)
                     return;
 
-                foreach (var item in me.ItemsSource)
+                foreach (var item in items)
                 {
                     var rowView = me.CreateView(item);
                     me.Children.Add(rowView);
@@ -126,10 +127,9 @@ namespace CalroLio.Bradarex.Library.Views
             {
                 foreach (var item in items)
                 {
-                    // The view is found by its BindingContext being the same object as the removed
-                    // item. If one item occurs more than once, the first view holding it is
-                    // removed.
-                    var page = Children.FirstOrDefault(x => x.BindingContext == item);
+                    // The view is found by its BindingContext being equal to the removed item. If
+                    // one item occurs more than once, the first view holding it is removed.
+                    var page = Children.FirstOrDefault(x => Equals(x.BindingContext, item));
                     Children.Remove(page);
                 }
             });

@@ -42,9 +42,10 @@ namespace CalroLio.Bradarex.Library.Views
 				return;
 			}
 
-			// Columns are rebuilt on every change, one equal-width star column per weekday in
-			// Calendar.WeekdaysWithTest.
+			// Columns and day views are rebuilt on every change, one equal-width star column per
+			// weekday in Calendar.WeekdaysWithTest.
 			control.main.ColumnDefinitions = new ColumnDefinitionCollection();
+			control.main.Children.Clear();
 
 			for (var i = 0; i < Models.Calendar.NumberOfWeekdaysWithTest; ++i)
 			{
